@@ -1,0 +1,10 @@
+namespace MotionAddon
+{
+    public class ACMObject
+    {
+        public ACMObject()
+        {
+            
+        }
+    }
+}
