@@ -43,6 +43,7 @@ namespace MotionAddon
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.prescribedMotionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.rotationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.sketchToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.SimulationButton = new System.Windows.Forms.Button();
             this.MarkerMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.positionAngleMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -195,6 +196,7 @@ namespace MotionAddon
             this.MI_RevoluteZ.Name = "MI_RevoluteZ";
             this.MI_RevoluteZ.Size = new System.Drawing.Size(152, 22);
             this.MI_RevoluteZ.Text = "RevoluteZ";
+            this.MI_RevoluteZ.Click += new System.EventHandler(this.revoluteJointToolStripMenuItem_Click);
             // 
             // toolMenuItem
             // 
@@ -218,9 +220,10 @@ namespace MotionAddon
             this.PartMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.insertToolStripMenuItem1,
             this.toolStripSeparator1,
-            this.prescribedMotionToolStripMenuItem});
+            this.prescribedMotionToolStripMenuItem,
+            this.sketchToolStripMenuItem});
             this.PartMenu.Name = "Motion";
-            this.PartMenu.Size = new System.Drawing.Size(160, 54);
+            this.PartMenu.Size = new System.Drawing.Size(160, 76);
             // 
             // insertToolStripMenuItem1
             // 
@@ -255,6 +258,14 @@ namespace MotionAddon
             this.rotationToolStripMenuItem.Name = "rotationToolStripMenuItem";
             this.rotationToolStripMenuItem.Size = new System.Drawing.Size(115, 22);
             this.rotationToolStripMenuItem.Text = "Rotation";
+            this.rotationToolStripMenuItem.Click += new System.EventHandler(this.rotationToolStripMenuItem_Click);
+            // 
+            // sketchToolStripMenuItem
+            // 
+            this.sketchToolStripMenuItem.Name = "sketchToolStripMenuItem";
+            this.sketchToolStripMenuItem.Size = new System.Drawing.Size(159, 22);
+            this.sketchToolStripMenuItem.Text = "Sketch";
+            this.sketchToolStripMenuItem.Click += new System.EventHandler(this.sketchToolStripMenuItem_Click);
             // 
             // SimulationButton
             // 
@@ -262,7 +273,9 @@ namespace MotionAddon
             this.SimulationButton.Name = "SimulationButton";
             this.SimulationButton.Size = new System.Drawing.Size(67, 56);
             this.SimulationButton.TabIndex = 2;
+            this.SimulationButton.Text = "Simulation";
             this.SimulationButton.UseVisualStyleBackColor = true;
+            this.SimulationButton.Click += new System.EventHandler(this.Simulator_Click);
             // 
             // MarkerMenu
             // 
@@ -352,6 +365,7 @@ namespace MotionAddon
         private System.Windows.Forms.ContextMenuStrip PartMenu;
         private System.Windows.Forms.ToolStripMenuItem prescribedMotionToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem rotationToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem sketchToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.ToolStripMenuItem insertToolStripMenuItem1;
         private System.Windows.Forms.ToolStripMenuItem markerToolStripMenuItem;

@@ -35,6 +35,7 @@ namespace MotionAddon
         public ArrayList MovingPartsArray; //To store all the moving parts in the simulation
         public ArrayList MarkersArray; //To store all the markers in the simulation
         public bool SimulationStatus; //To store the status of the CADSMSimulation (true/false)
+        public ACMMarker SelectedMarker { get { return SelectedACMMarker; } } //The Marker that Position/Angle edits
         public static short TotalNoOfFrame; //To store the total number of animation frame
 
         public ACMExplorer()
@@ -78,6 +79,7 @@ namespace MotionAddon
             ACMTreeView.Nodes["Assembly"].Nodes.Add(aPartsNode);
             ACMTreeView.Nodes["Assembly"].Nodes.Add(aMarkersNode);
             ACMTreeView.Nodes["Assembly"].Nodes.Add(aJointsNode);
+            ACMTreeView.Nodes["Assembly"].Nodes.Add("Moving Parts", "Moving Parts");
             ACMTreeView.Nodes["Assembly"].Nodes.Add("Setting", "Setting");
             ACMTreeView.Nodes["Assembly"].Nodes["Setting"].Nodes.Add("Simulation", "Simulation");
             ACMTreeView.Nodes["Assembly"].Nodes["Setting"].Nodes.Add("Playback", "Playback");
@@ -90,15 +92,21 @@ namespace MotionAddon
         {
             ACMTreeView.Nodes.Clear();
             InitialiseTreeNode();
+            foreach (ACMMarker aACMMarker in aACMAssembly.cACMMarker)
+            {
+                AddAssemblyMarkerNode(aACMMarker.Name);
+            }
             foreach (ACMPart aACMPart in aACMAssembly.cACMPart)
             {
-                ACMTreeView.Nodes["Assembly"].Nodes["Parts"].Nodes.Add(aACMPart.Name, aACMPart.Name);
-                ACMTreeView.Nodes["Assembly"].Nodes["Parts"].Nodes[aACMPart.Name].Nodes.Add("Marker", "Marker");
-                ACMTreeView.Nodes["Assembly"].Nodes["Parts"].Nodes[aACMPart.Name].Nodes["Marker"].ForeColor = System.Drawing.Color.Gray;
+                AddPartNode(aACMPart.Name);
                 foreach (ACMMarker aACMMarker in aACMPart.cACMMarker)
                 {
-                    ACMTreeView.Nodes["Assembly"].Nodes["Parts"].Nodes[aACMPart.Name].Nodes["Marker"].Nodes.Add(aACMMarker.Name, aACMMarker.Name);
+                    AddMarkerNode(aACMPart.Name, aACMMarker.Name);
                 }
+            }
+            foreach (ACMJoint aACMJoint in aACMAssembly.cACMJoint)
+            {
+                AddJointNode(aACMJoint.Name, aACMJoint.MarkerI, aACMJoint.MarkerJ);
             }
             foreach (classMovingPart aMovingPart in MovingPartsArray)
             {
@@ -267,6 +275,19 @@ namespace MotionAddon
                     ACMMainClass.SketchMode = true;
                     ACMMainClass.SelectedPart = aACMPart;
                 }
+            }
+        }
+
+        private void rotationToolStripMenuItem_Click(object sender, EventArgs e) //To give the Part a prescribed Rotation
+        {
+            PromptIntegerResult PIR = ProjectDocument.Editor.GetInteger("\nAngle of rotation (steps of 0.0175 rad): ");
+            if (PIR.Status == PromptStatus.OK)
+            {
+                ProjectDocument.Editor.WriteMessage("\nBase point of the axis:");
+                Point3d BasePoint = selectpoint();
+                ProjectDocument.Editor.WriteMessage("\nSecond point of the axis:");
+                Point3d AxisPoint = selectpoint();
+                AddRotation(PIR.Value, AxisPoint - BasePoint, BasePoint);
             }
         }
 
@@ -687,6 +708,7 @@ namespace MotionAddon
                 aACMPart.Name = PartName;
                 aACMPart.ObjectID = PartObjectId;
                 aACMAssembly.cACMPart.Add(aACMPart);
+                PartsArray.Add(aACMPart);
                 AddPartNode(PartName);
             }
             catch
@@ -869,21 +891,22 @@ namespace MotionAddon
         {
             try
             {
-                ACMSimulation aACMSimulation = new ACMSimulation();
-                aACMAssembly.aACMSimulation = aACMSimulation;
                 double tstart = 0;
                 double tend = 1;
                 double hout = 0.01;
                 double hmin = 0.000000001;
                 double hmax = 1;
                 double ErrorTolerance = 0.000001;
+                if (aACMAssembly.aACMSimulation == null) //No settings stored: use the current values
+                    AddACMSimulation(tstart, tend, hout, hmin, hmax, ErrorTolerance);
+                ACMSimulation aACMSimulation = aACMAssembly.aACMSimulation;
                 aACMAssembly.aACMSimulation.aCSMSimulation = aACMAssembly.aCSMAssembly.SimulationParameters();
-                aACMAssembly.aACMSimulation.aCSMSimulation.Tstart = tstart;
-                aACMAssembly.aACMSimulation.aCSMSimulation.Tend = tend;
-                aACMAssembly.aACMSimulation.aCSMSimulation.Hout = hout;
-                aACMAssembly.aACMSimulation.aCSMSimulation.Hmin = hmin;
-                aACMAssembly.aACMSimulation.aCSMSimulation.Hmax = hmax;
-                aACMAssembly.aACMSimulation.aCSMSimulation.ErrorTolerance = ErrorTolerance;
+                aACMAssembly.aACMSimulation.aCSMSimulation.Tstart = aACMSimulation.Tstart;
+                aACMAssembly.aACMSimulation.aCSMSimulation.Tend = aACMSimulation.Tend;
+                aACMAssembly.aACMSimulation.aCSMSimulation.Hout = aACMSimulation.Hout;
+                aACMAssembly.aACMSimulation.aCSMSimulation.Hmin = aACMSimulation.Hmin;
+                aACMAssembly.aACMSimulation.aCSMSimulation.Hmax = aACMSimulation.Hmax;
+                aACMAssembly.aACMSimulation.aCSMSimulation.ErrorTolerance = aACMSimulation.ErrorTolerance;
             }
             catch
             {
@@ -938,8 +961,8 @@ namespace MotionAddon
                     if (aACMJoint.JointType == "Fixed")
                     {
                         INMotion2010a.CSMFixedJoint aCSMFixedJoint = aACMAssembly.aCSMAssembly.AddFixedJoint();
-                        aCSMFixedJoint.MarkerI = aACMJoint.MarkerI;
-                        aCSMFixedJoint.MarkerJ = aACMJoint.MarkerJ;
+                        aCSMFixedJoint.MarkerI = Get_ACMMarker(aACMJoint.MarkerI).aCSMMarker.FullName();
+                        aCSMFixedJoint.MarkerJ = Get_ACMMarker(aACMJoint.MarkerJ).aCSMMarker.FullName();
                     }
 
                     if (aACMJoint.JointType == "RevoluteZ")
@@ -978,6 +1001,10 @@ namespace MotionAddon
             {
                 short TotalNumberOfFrames = COMCADSM.NumberOfFrames();
                 TotalNoOfFrame = COMCADSM.NumberOfFrames();
+                foreach (ACMPart aACMPart in aACMAssembly.cACMPart)
+                {
+                    aACMPart.cPosRotMatVelAccData.Clear(); //Each run collects its own frames
+                }
                 for (short Frames = 1; Frames <= TotalNumberOfFrames; Frames++)
                 {
                     Boolean aBoolean = COMCADSM.CheckFrame(Frames);
@@ -1003,7 +1030,10 @@ namespace MotionAddon
 
                     foreach (ACMJoint aACMJoint in aACMAssembly.cACMJoint)
                     {
-                        Array ForceTorqueData = (Array)aACMJoint.aCSMRevoluteJoint.ForceTorqueData(Frames);
+                        if (aACMJoint.aCSMRevoluteJoint != null)
+                        {
+                            Array ForceTorqueData = (Array)aACMJoint.aCSMRevoluteJoint.ForceTorqueData(Frames);
+                        }
                     }
                 }
                 return true;
@@ -1665,7 +1695,7 @@ namespace MotionAddon
 
         private void MI_Fixed_Click(object sender, EventArgs e)
         {
-
+            ACMMainClass.aACMInterface.CreateAddJointDialog();
         }
 
         public void testsimulation()

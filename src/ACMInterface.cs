@@ -64,6 +64,7 @@ public class ACMInterface
         Application.ShowModalDialog(DSS);
     }
 
+    [CommandMethod("Simulation")]
     public void CreateSimulatorDialog()
     {
         Application.ShowModalDialog(DS);
@@ -94,6 +95,7 @@ public class ACMInterface
         Application.ShowModalDialog(DARJ);
     }
 
+    [CommandMethod("AddConstraint")]
     public void CreateAddConstraintDialog()
     {
         Application.ShowModelessDialog(DAC);

@@ -1,6 +1,6 @@
 /*
  * Adds the Motion entries to the host's menus. A default right-click menu extension offers items
- * that open the explorer palette or the player through the shared interface object. A separate
+ * that open the explorer palette, the simulator or the player through the shared interface object. A separate
  * check looks for a partial menu file in the main customization file, and builds and saves a new
  * file when none exists on disk.
  */
@@ -27,6 +27,7 @@ public class ACMMenu
 
     private void Click_Simulator(Object Sender, EventArgs e)
     {
+        ACMMainClass.aACMInterface.CreateSimulatorDialog();
     }
 
     private void Click_Player(Object Sender, EventArgs e)

@@ -30,7 +30,7 @@ public class ACMRegistration
     public void initializeRegister()
     {
         if (!ACMRegistered())
-        { }
+        { RegisterACM(); }
         if (ACMRegistered())
         {
             // The dialog opens only when the stored flag is exactly "true", which is the value
@@ -88,9 +88,9 @@ public class ACMRegistration
         string[] apps = regApps.GetSubKeyNames();
         foreach (string app in apps)
         {
-                // String.Equals is ordinal and case-sensitive; with no try block, a missing
-                // product or Applications key raises to the caller.
-                if (app.Equals(sApplicationName))
+                // Registry key names ignore case (Mono's registry gives them in lower case);
+                // with no try block, a missing product or Applications key raises to the caller.
+                if (app.Equals(sApplicationName, StringComparison.OrdinalIgnoreCase))
                 {
                     regApps.Close();
                     return true;

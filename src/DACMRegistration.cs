@@ -45,9 +45,16 @@ namespace MotionAddon
 
                 if (LoadACM.Checked)
                 {
+                    if (!ACMMainClass.aACMRegistration.ACMRegistered())
+                    {
+                        ACMMainClass.aACMRegistration.RegisterACM();
+                        ACMMainClass.aACMRegistration.LoadOption = ShowNextTime.Checked ? "false" : "true";
+                    }
                 }  
                 if (NoLoadACM.Checked)
                 {
+                    if (ACMMainClass.aACMRegistration.ACMRegistered())
+                        ACMMainClass.aACMRegistration.UnRegisterACM();
                 }
     
             }

@@ -88,6 +88,7 @@ namespace MotionAddon
             this.Remove.TabIndex = 2;
             this.Remove.Text = "Remove";
             this.Remove.UseVisualStyleBackColor = true;
+            this.Remove.Click += new EventHandler(this.Remove_Click);
             // 
             // Apply
             // 
@@ -106,6 +107,7 @@ namespace MotionAddon
             this.Close.TabIndex = 4;
             this.Close.Text = "Close";
             this.Close.UseVisualStyleBackColor = true;
+            this.Close.Click += new EventHandler(this.Close_Click);
             // 
             // AddContraintDialog
             // 
@@ -145,6 +147,16 @@ namespace MotionAddon
             // Show the UI again
 
             this.Visible = true;
+        }
+
+        private void Remove_Click(Object sender, EventArgs e)
+        {
+            ClearDrawnGraphics();
+        }
+
+        private void Close_Click(Object sender, EventArgs e)
+        {
+            this.Hide();
         }
 
         /// <summary>

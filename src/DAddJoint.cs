@@ -6,7 +6,7 @@ namespace MotionAddon
 {
     public partial class DAddJoint : Form
     {
-        ACMExplorer M_E = ACMInterface.aACMExplorer;
+        ACMExplorer M_E = (ACMExplorer)(ACMInterface.aACMExplorer);
             
         public DAddJoint()
         {
@@ -89,6 +89,11 @@ namespace MotionAddon
                 M_E.AddACMJoint(JointNameTBox.Text, MarkerIComboBox.Text, MarkerJComboBox.Text, CB_JointType.Text);
             }
             
+        }
+
+        private void OKButton_Click(object sender, EventArgs e)
+        {
+            this.Close();
         }
 
     

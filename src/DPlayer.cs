@@ -65,6 +65,7 @@ namespace MotionAddon
             this.Close.TabIndex = 0;
             this.Close.Text = "Close";
             this.Close.UseVisualStyleBackColor = true;
+            this.Close.Click += new System.EventHandler(this.Close_Click);
             // 
             // Play
             // 
@@ -176,6 +177,11 @@ namespace MotionAddon
         private void MotionPlayer_Load(object sender, System.EventArgs e)
         {
                  
+        }
+
+        private void Close_Click(object sender, System.EventArgs e)
+        {
+            this.Hide();
         }
 
         private void Play_Click(object sender, System.EventArgs e)

@@ -1,9 +1,9 @@
 /*
  * Hosts the simulator window, which runs a motion simulation through the shared explorer control.
  * It collects model data and stops if that fails, starts the dynamic solve, copies solver messages
- * into the read-only text box while the solver reports it is busy, and then plays the animation.
- * The settings button opens a separate settings dialog, and the animation button replays the
- * animation on its own.
+ * into the read-only text box while the solver reports it is busy, and then collects the solved
+ * frames. The settings button opens a separate settings dialog, the animation button plays the
+ * collected frames on the solids, and the player button opens the Player.
  */
 #region Using directives
 
@@ -81,6 +81,7 @@ public class DSimulator : System.Windows.Forms.Form
         this.PlayerButton.TabIndex = 3;
         this.PlayerButton.Text = "Player";
         this.PlayerButton.UseVisualStyleBackColor = true;
+        this.PlayerButton.Click += new System.EventHandler(this.PlayerButton_Click);
         // 
         // StartSimulationButton
         // 
@@ -183,7 +184,12 @@ public class DSimulator : System.Windows.Forms.Form
 
     private void b_Animation_Click(object sender, System.EventArgs e)
     {
-        M_E.testanimation();
+        M_E.testanimate();
+    }
+
+    private void PlayerButton_Click(object sender, System.EventArgs e)
+    {
+        ACMMainClass.aACMInterface.CreatePlayer();
     }
 }
 }

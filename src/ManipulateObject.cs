@@ -13,7 +13,7 @@ namespace MotionAddon
     class ManipulateObject
     {
         #region Draw object in AutoCAD database
-        public static void CreateSolid()
+        public static Solid3d CreateSolid()
         {
             Database db = acadApp.DocumentManager.MdiActiveDocument.Database;
             using (Transaction trans = db.TransactionManager.StartTransaction())
@@ -36,6 +36,7 @@ namespace MotionAddon
                 trans.AddNewlyCreatedDBObject(box, true);
  
                 trans.Commit();
+                return box;
             }
         }
 

@@ -14,6 +14,7 @@ namespace MotionAddon
         [CommandMethod("AB")]
         public void AB()
         {
+            if (test == null) test = ManipulateObject.CreateSolid();
             if (test != null)
             {
                 Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
@@ -37,6 +38,7 @@ namespace MotionAddon
         [CommandMethod("AC")]
         public void AC()
         {
+            if (test == null) test = ManipulateObject.CreateSolid();
             for (int i = 0; i < 359; i++)
             {
                 if (test != null)
@@ -65,6 +67,7 @@ namespace MotionAddon
         [CommandMethod("AD")]//Rotate forward then back
         public void AD()
         {
+            if (test == null) test = ManipulateObject.CreateSolid();
             for (int i = 0; i < 180; i++)
             {
                 if (test != null)
