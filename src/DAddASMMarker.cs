@@ -18,7 +18,7 @@ public class DAddASMMarker : System.Windows.Forms.Form
 
     private System.ComponentModel.IContainer components = null;
 
-    private ACMExplorer M_E = (ACMExplorer)(ACMInterface.aACMExplorer);
+    protected ACMExplorer M_E = (ACMExplorer)(ACMInterface.aACMExplorer);
 
     public DAddASMMarker()
     {
@@ -35,10 +35,15 @@ public class DAddASMMarker : System.Windows.Forms.Form
     {
         if (NameTBox.Text != "")
         {
-            ObjectId MarkerObjectId = M_E.AddBlockMarker();
-            M_E.AddAssemblyACMMarker(NameTBox.Text, MarkerObjectId);
+            AddMarker(NameTBox.Text, M_E.AddBlockMarker());
             this.Close();
         }
+    }
+
+    // DAddMarker adds the marker to the selected part instead.
+    protected virtual void AddMarker(string MarkerName, ObjectId MarkerObjectId)
+    {
+        M_E.AddAssemblyACMMarker(MarkerName, MarkerObjectId);
     }
 
     protected override void Dispose(bool disposing)
