@@ -13,23 +13,7 @@ namespace MotionAddon.Tests
     [Collection("host")]
     public class ExplorerTests
     {
-        private static ACMAssembly Model { get { return ACMExplorer.aACMAssembly; } }
-
         private static string[] Texts(TreeNodeCollection nodes) { return nodes.Cast<TreeNode>().Select(n => n.Text).ToArray(); }
-
-        /// <summary>Adds an assembly marker at the point with the explorer's own calls.</summary>
-        private static void GroundMarker(string name, string point)
-        {
-            Host.Type(point);
-            Ui(() => Explorer.AddAssemblyACMMarker(name, Explorer.AddBlockMarker()));
-        }
-
-        /// <summary>Part node > Insert > Marker, named, at the point.</summary>
-        private static void PartMarker(string part, string name, string point)
-        {
-            Modal<DAddMarker>(() => NodeMenu("Drawing1/Parts/" + part, "PartMenu", "Insert", "Marker"),
-                d => { SetText(d, "NameTBox", name); Click(d, "OKButton"); }, point);
-        }
 
         [Fact]
         public void NewProjectBuildsTheAssemblyTree()

@@ -150,6 +150,22 @@ namespace MotionAddon.Tests
             Assert.True((expected - actual).Length < tolerance, "expected " + expected + ", got " + actual);
         }
 
+        public static ACMAssembly Model { get { return ACMExplorer.aACMAssembly; } }
+
+        /// <summary>Adds an assembly marker at the point with the explorer's own calls.</summary>
+        public static void GroundMarker(string name, string point)
+        {
+            Host.Type(point);
+            Ui(() => Explorer.AddAssemblyACMMarker(name, Explorer.AddBlockMarker()));
+        }
+
+        /// <summary>Part node > Insert > Marker, named, at the point.</summary>
+        public static void PartMarker(string part, string name, string point)
+        {
+            Modal<DAddMarker>(() => NodeMenu("Drawing1/Parts/" + part, "PartMenu", "Insert", "Marker"),
+                d => { SetText(d, "NameTBox", name); Click(d, "OKButton"); }, point);
+        }
+
         /// <summary>Right-clicks the tree node at that path ("Drawing1/Parts/P") and clicks the menu's item.</summary>
         public static void NodeMenu(string path, string menu, params string[] items)
         {

@@ -15,8 +15,6 @@ namespace MotionAddon.Tests
     [Collection("host")]
     public class SimulationTests
     {
-        private static ACMAssembly Model { get { return ACMExplorer.aACMAssembly; } }
-
         /// <summary>
         /// A new project with a 4x4x4 box part at (x,0,0), an assembly marker "Ground" at the
         /// origin, a part marker "Pin" at the box's centre and, unless jointType is null, a joint
@@ -27,10 +25,8 @@ namespace MotionAddon.Tests
             NewProject();
             var box = Box(x + ",0,0");
             Ui(() => Explorer.AddACMPart(part, box));
-            Host.Type("0,0,0");
-            Ui(() => Explorer.AddAssemblyACMMarker("Ground", Explorer.AddBlockMarker()));
-            Modal<DAddMarker>(() => NodeMenu("Drawing1/Parts/" + part, "PartMenu", "Insert", "Marker"),
-                d => { SetText(d, "NameTBox", "Pin"); Click(d, "OKButton"); }, x + ",0,0");
+            GroundMarker("Ground", "0,0,0");
+            PartMarker(part, "Pin", x + ",0,0");
             if (jointType != null) Ui(() => Explorer.AddACMJoint("Hinge", "Ground", "Pin", jointType));
             Ui(() => Explorer.AddACMSimulation(0, tend, 0.01, 1e-9, 1, 1e-6));
             return box;
@@ -143,8 +139,7 @@ namespace MotionAddon.Tests
             // Arm turns about the ground; Hand, fixed to Arm, turns with it.
             Mechanism("Arm", 10, "RevoluteZ", 0.25);
             Ui(() => Explorer.AddACMPart("Hand", Box("20,0,0")));
-            Modal<DAddMarker>(() => NodeMenu("Drawing1/Parts/Hand", "PartMenu", "Insert", "Marker"),
-                d => { SetText(d, "NameTBox", "Wrist"); Click(d, "OKButton"); }, "15,0,0");
+            PartMarker("Hand", "Wrist", "15,0,0");
             Ui(() => Explorer.AddACMJoint("Weld", "Pin", "Wrist", "Fixed"));
             Assert.Contains("Process End...", StartSimulation());
             var hand = LastFrame(Model.cACMPart.Cast<ACMPart>().Last());
