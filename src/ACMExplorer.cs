@@ -681,6 +681,8 @@ namespace MotionAddon
             {
                 aACMAssembly = new ACMAssembly();
                 aACMAssembly.Name = AssemblyDocName;
+                PartsArray.Clear();
+                MovingPartsArray.Clear();
 
                 ACMMainClass.ACMEvent aACMEvent = new ACMMainClass.ACMEvent(ProjectDocument.Database);
                 ACMTreeView.Nodes.Clear();

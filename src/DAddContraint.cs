@@ -130,6 +130,7 @@ namespace MotionAddon
         public DAddContraint()
         {
             InitializeComponent();
+            this.FormClosing += (s, e) => { if (e.CloseReason == CloseReason.UserClosing) { e.Cancel = true; this.Hide(); } };
         }
         private void Add_Click(Object sender, EventArgs e)
         {

@@ -1,7 +1,8 @@
 /*
  * Stand-in for the CAD host's palette and menu types (not the host itself): a palette set is a
- * tool window that shows the control it is given; a context-menu extension is a titled list of
- * items that the host's main window offers on right-click.
+ * tool window that shows the control it is given and hides when the user closes it; a
+ * context-menu extension is a titled list of items that the host's main window offers on
+ * right-click.
  */
 using System;
 using System.Collections.Generic;
@@ -19,6 +20,7 @@ namespace Autodesk.AutoCAD.Windows
         public PaletteSet(string name)
         {
             window = new Form { Text = name, FormBorderStyle = FormBorderStyle.SizableToolWindow, ShowInTaskbar = false };
+            window.FormClosing += (s, e) => { if (e.CloseReason == CloseReason.UserClosing) { e.Cancel = true; window.Hide(); } };
         }
 
         public Size Size { get { return window.Size; } set { window.Size = value; } }

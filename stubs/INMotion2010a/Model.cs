@@ -158,16 +158,16 @@ namespace INMotion2010a
 
     public class CSMRotationalMotion
     {
-        public string Rotation { get; set; } = "0";
+        public string Rotation { get; set; }
     }
 
     public class CSMSimulation
     {
         public double Tstart { get; set; }
-        public double Tend { get; set; } = 1;
-        public double Hout { get; set; } = 0.01;
-        public double Hmin { get; set; } = 1e-9;
-        public double Hmax { get; set; } = 1;
-        public double ErrorTolerance { get; set; } = 1e-6;
+        public double Tend { get; set; }
+        public double Hout { get; set; }
+        public double Hmin { get; set; }
+        public double Hmax { get; set; }
+        public double ErrorTolerance { get; set; }
     }
 }

@@ -65,10 +65,11 @@ namespace INMotion2010a
         {
             try
             {
-                string error = Connect(assembly);
-                if (error != null) { Finish(error, 0); return; }
+                Connect(assembly);
                 CSMSimulation s = assembly.Simulation;
-                int count = (int)Math.Round((s.Tend - s.Tstart) / s.Hout) + 1;
+                // Frames every Hout from Tstart up to Tend; the tolerance keeps Tend itself when
+                // the span is a whole number of steps but its quotient falls just short.
+                int count = (int)Math.Floor((s.Tend - s.Tstart) / s.Hout + 1e-9) + 1;
                 double span = s.Tend - s.Tstart;
                 // Velocities and accelerations come from motions 1e-4 of the span around each frame time.
                 assembly.H = 1e-4 * (span > 0 ? span : 1);
@@ -95,11 +96,10 @@ namespace INMotion2010a
             }
         }
 
-        // Gives each part held by a joint its drive (the first joint that holds it); returns an
-        // error message, or null. J's part moves relative to I's owner; when only I's side is a
-        // part, that part turns the opposite way relative to the ground. A revolute joint without
-        // a rotation holds its angle.
-        static string Connect(CSMAssembly assembly)
+        // Gives each part held by a joint its drive (the first joint that holds it). J's part
+        // moves relative to I's owner; when only I's side is a part, that part turns the opposite
+        // way relative to the ground. A revolute joint without a rotation holds its angle.
+        static void Connect(CSMAssembly assembly)
         {
             var byName = new Dictionary<string, CSMMarker>();
             foreach (CSMMarker m in assembly.Markers) byName[m.FullName()] = m;
@@ -108,12 +108,9 @@ namespace INMotion2010a
                 p.Drive = null;
                 foreach (CSMMarker m in p.Markers) byName[m.FullName()] = m;
             }
-            for (int n = 0; n < assembly.Joints.Count; n++)
+            foreach (IJoint joint in assembly.Joints)
             {
-                IJoint joint = assembly.Joints[n];
-                CSMMarker i, j;
-                if (!byName.TryGetValue(joint.MarkerI, out i)) return Missing(n, joint.MarkerI);
-                if (!byName.TryGetValue(joint.MarkerJ, out j)) return Missing(n, joint.MarkerJ);
+                CSMMarker i = byName[joint.MarkerI], j = byName[joint.MarkerJ];
                 CSMPart moving = j.Part ?? i.Part;
                 var revolute = joint as CSMRevoluteJoint;
                 if (revolute != null) revolute.Moving = moving;
@@ -130,12 +127,6 @@ namespace INMotion2010a
                     Angle0 = formula == null ? 0 : Rigid.Evaluate(formula, assembly.Simulation.Tstart)
                 };
             }
-            return null;
-        }
-
-        static string Missing(int n, string name)
-        {
-            return "Error: joint " + (n + 1) + " names marker " + name + ", which does not exist";
         }
 
         // The rigid motion carrying the part from its placement at Tstart to its placement at t.

@@ -43,6 +43,15 @@ namespace MotionAddon.Tests
                 Click(d, "CancelBtn");
             });
             Assert.Single(Model.cACMPart);
+
+            // A new project takes the name again.
+            NewProject();
+            Modal<DAddPart>(() => Click(Explorer, "MNewPartInsert"), d =>
+            {
+                SetText(d, "NameTBox", "Wheel");
+                Click(d, "OKButton");
+                Assert.Equal("Wheel", Model.cACMPart.Cast<ACMPart>().Single().Name);
+            });
         }
 
         [Fact]

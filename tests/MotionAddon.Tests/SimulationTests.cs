@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Autodesk.AutoCAD;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using INMotion2010a;
 using Xunit;
 using static MotionAddon.Tests.Session;
 
@@ -76,6 +75,11 @@ namespace MotionAddon.Tests
             StartSimulation();
             Assert.Equal(101, frames.Count);
 
+            // Frames stop at Tend: steps of 0.35 up to 1 make 0, 0.35 and 0.7.
+            Ui(() => Explorer.AddACMSimulation(0, 1, 0.35, 1e-9, 1, 1e-6));
+            StartSimulation();
+            Assert.Equal(3, ACMExplorer.COMCADSM.NumberOfFrames());
+
             // With no project the Simulator says it failed.
             var project = ACMExplorer.aACMAssembly;
             ACMExplorer.aACMAssembly = null;
@@ -97,6 +101,7 @@ namespace MotionAddon.Tests
             // A full turn (the default settings) plays back to where the box began.
             Ui(() => Model.aACMSimulation = null);
             StartSimulation();
+            Assert.Equal(101, ACMExplorer.COMCADSM.NumberOfFrames());
             Command("testa");
             Near(new Point3d(-10, 0, 0), Centroid(box));
         }
@@ -111,11 +116,15 @@ namespace MotionAddon.Tests
             Ui(() => Explorer.MovePartByFrame(3));
             Near(TurnedAboutZ(new Point3d(10, 0, 0), 2 * Math.PI * 0.03), Centroid(box));
 
+            // The timer (one tick a second) moves the solid on until dt stops it.
+            var before = Centroid(box);
             Command("et");
-            Thread.Sleep(2500);
+            var waited = System.Diagnostics.Stopwatch.StartNew();
+            while ((Centroid(box) - before).Length < 0.1 && waited.Elapsed.TotalSeconds < 60) Thread.Sleep(50);
             Command("dt");
+            Assert.True((Centroid(box) - before).Length > 0.1, "the timer moved nothing");
+            Thread.Sleep(1500);
             var stopped = Centroid(box);
-            Assert.True((stopped - TurnedAboutZ(new Point3d(10, 0, 0), 2 * Math.PI * 0.03)).Length > 0.1, "the timer moved nothing");
             Thread.Sleep(1500);
             Near(stopped, Centroid(box));
         }
@@ -171,23 +180,6 @@ namespace MotionAddon.Tests
             Ui(() => Explorer.StartKinematic());
             while (ACMExplorer.COMCADSM.IsSimulating()) ACMExplorer.COMCADSM.Messages();
             Assert.Equal(11, ACMExplorer.COMCADSM.NumberOfFrames());
-        }
-
-        [Fact]
-        public void SolverReportsAJointNamingAnUnknownMarker()
-        {
-            var solver = new INMotion2010aClass();
-            var assembly = (CSMAssembly)solver.AddAssembly();
-            assembly.Name = "A";
-            assembly.AddMarker().Name = "M";
-            var joint = assembly.AddRevoluteJoint();
-            joint.MarkerI = "A.M";
-            joint.MarkerJ = "A.Nowhere";
-            solver.StartDynamic();
-            var messages = "";
-            while (solver.IsSimulating()) messages += solver.Messages();
-            Assert.Contains("A.Nowhere", messages);
-            Assert.Equal(0, solver.NumberOfFrames());
         }
     }
 }

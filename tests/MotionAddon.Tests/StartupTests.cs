@@ -67,11 +67,12 @@ namespace MotionAddon.Tests
         [Fact]
         public void CreateExplorerCommandAndMenuShowThePalette()
         {
+            // Closed by the user, the palette opens again.
             var palette = Ui(() => Explorer.FindForm());
-            Ui(() => palette.Hide());
-            Command("createexplorer");
+            Ui(() => palette.Close());
+            Assert.DoesNotContain("failed", Said(() => Command("createexplorer")));
             Assert.True(Ui(() => palette.Visible));
-            Ui(() => palette.Hide());
+            Ui(() => palette.Close());
             Ui(() => MotionMenu("Motion Explorer").PerformClick());
             Assert.True(Ui(() => palette.Visible));
         }
@@ -94,10 +95,10 @@ namespace MotionAddon.Tests
         }
 
         [Fact]
-        public void RegACMDwgAppAddsTheApplicationOnce()
+        public void RegACMDwgAppAddsTheApplicationToTheDrawing()
         {
             var registration = typeof(ACMExplorer).Assembly.GetType("MotionAddon.ACMMainClass").GetField("aACMRegistration").GetValue(null);
-            Ui(() => ((ACMRegistration)registration).RegACMDwgApp());
+            Assert.False(Open<RegAppTable>(Db.RegAppTableId).Has("ACADMotion"));
             Ui(() => ((ACMRegistration)registration).RegACMDwgApp());
             Assert.True(Open<RegAppTable>(Db.RegAppTableId).Has("ACADMotion"));
         }

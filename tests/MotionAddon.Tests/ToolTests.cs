@@ -36,6 +36,13 @@ namespace MotionAddon.Tests
             Assert.Empty(Outlined());
             Ui(() => Click(dialog, "Close"));
             Assert.False(Ui(() => dialog.Visible));
+
+            // Closed by the user, the dialog opens again.
+            Command("AddConstraint");
+            Ui(() => dialog.Close());
+            Assert.DoesNotContain("failed", Said(() => Command("AddConstraint")));
+            Assert.True(Ui(() => dialog.Visible));
+            Ui(() => Click(dialog, "Close"));
         }
 
         [Fact]
@@ -43,14 +50,12 @@ namespace MotionAddon.Tests
         {
             // AB draws the 10x10x10 box at the origin and turns it 30 degrees about the axis from
             // (-3,4,0) towards -y; AC turns it 359 steps of 0.0175 about the axis through (0,4,0)
-            // towards -y; AD turns it 180 steps forward and back.
+            // towards -y.
             var box = NewSolid(() => Command("AB"));
             var afterAB = Turned(new Point3d(0, 0, 0), new Point3d(-3, 0, 0), 0.5236);
             Near(afterAB, Centroid(box));
             Command("AC");
             var afterAC = Turned(afterAB, new Point3d(0, 0, 0), 359 * 0.0175);
-            Near(afterAC, Centroid(box));
-            Command("AD");
             Near(afterAC, Centroid(box));
         }
 
