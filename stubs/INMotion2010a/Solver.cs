@@ -67,10 +67,10 @@ namespace INMotion2010a
             {
                 Connect(assembly);
                 CSMSimulation s = assembly.Simulation;
+                double span = s.Tend - s.Tstart;
                 // Frames every Hout from Tstart up to Tend; the tolerance keeps Tend itself when
                 // the span is a whole number of steps but its quotient falls just short.
-                int count = (int)Math.Floor((s.Tend - s.Tstart) / s.Hout + 1e-9) + 1;
-                double span = s.Tend - s.Tstart;
+                int count = (int)Math.Floor(span / s.Hout + 1e-9) + 1;
                 // Velocities and accelerations come from motions 1e-4 of the span around each frame time.
                 assembly.H = 1e-4 * (span > 0 ? span : 1);
                 assembly.Times = new double[Math.Max(count, 0)];
