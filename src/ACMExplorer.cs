@@ -19,6 +19,7 @@ namespace MotionAddon
         public static INMotion2010a.INMotion2010aClass COMCADSM = new INMotion2010a.INMotion2010aClass();
         public static System.Timers.Timer aTimer = new System.Timers.Timer();
         public static short Current_Frame = 1;
+        public static short Shown_Frame = 1; //The frame the solids show (1: where they were when the frames were collected)
 
         private TreeNode PreviousNode = null; //To store the Previous Node that had been hovered
         private ObjectId PreviousPartID = ObjectId.Null; //To store the Previous Part that had been hovered
@@ -54,6 +55,7 @@ namespace MotionAddon
             SimulationStatus = false;
 
             aTimer.Interval = 1000;
+            aTimer.Elapsed -= new ElapsedEventHandler(movepart); //One handler however many explorers the host makes
             aTimer.Elapsed += new ElapsedEventHandler(movepart);
         }
 
@@ -574,7 +576,7 @@ namespace MotionAddon
                     if (Res_Entity.GetType() == typeof(BlockReference))
                     {
                         BlockReference BlkRef = Res_Entity as BlockReference;
-                        if (BlkRef.BlockName != "Marker") BlkMarkerPoint = BlkRef.Position;
+                        if (BlkRef.Name != "Marker") BlkMarkerPoint = BlkRef.Position;
                     }
                 }
                 catch { }
@@ -1003,6 +1005,7 @@ namespace MotionAddon
             {
                 short TotalNumberOfFrames = COMCADSM.NumberOfFrames();
                 TotalNoOfFrame = COMCADSM.NumberOfFrames();
+                Shown_Frame = 1; //The new frames start where the solids are now
                 foreach (ACMPart aACMPart in aACMAssembly.cACMPart)
                 {
                     aACMPart.cPosRotMatVelAccData.Clear(); //Each run collects its own frames
@@ -1049,6 +1052,7 @@ namespace MotionAddon
         [Autodesk.AutoCAD.Runtime.CommandMethod("et")]
         public void enabletime()
         {
+            aTimer.SynchronizingObject = ACMInterface.aACMExplorer; //Ticks run on the palette's thread, one after another
             aTimer.Enabled = true;
         }
 
@@ -1061,9 +1065,10 @@ namespace MotionAddon
         [Autodesk.AutoCAD.Runtime.CommandMethod("testa")]
         public void testanimate()
         {
+            DocumentLock aDocumentLock = null;
             try
             {
-                DocumentLock aDocumentLock = ProjectDocument.LockDocument();
+                aDocumentLock = ProjectDocument.LockDocument();
                 short TotalNumberOfFrames = COMCADSM.NumberOfFrames();
                 for (short Frames = 1; Frames <= TotalNumberOfFrames; Frames++)
                 {
@@ -1149,7 +1154,7 @@ namespace MotionAddon
                                 Matrix3d aMatrix0 = new Matrix3d(Matrix0);
                                 Matrix3d aMatrix0_inv = aMatrix0.Inverse();
                                 Matrix3d aMatrix1 = new Matrix3d(Matrix1);
-                                Matrix3d aMatrix = aMatrix1.PreMultiplyBy(aMatrix0_inv);
+                                Matrix3d aMatrix = aMatrix0_inv.PreMultiplyBy(aMatrix1);
 
                                 Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
                                 Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
@@ -1167,7 +1172,7 @@ namespace MotionAddon
 
                 foreach (ACMPart aACMPart in aACMAssembly.cACMPart)
                 {
-                    double[] PosRotMatVelAccData = (double[])aACMPart.cPosRotMatVelAccData[0];
+                    double[] PosRotMatVelAccData = (double[])aACMPart.cPosRotMatVelAccData[TotalNumberOfFrames - 1];
                     double TransX = PosRotMatVelAccData[0];
                     double TransY = PosRotMatVelAccData[1];
                     double TransZ = PosRotMatVelAccData[2];
@@ -1202,11 +1207,23 @@ namespace MotionAddon
                         aTransaction.Dispose();
                     }
                 }
-                aDocumentLock.Dispose();
             }
             catch
             {
             }
+            finally
+            {
+                if (aDocumentLock != null) aDocumentLock.Dispose();
+            }
+        }
+
+        private static Matrix3d FrameMatrix(ACMPart aACMPart, short aFrame) //The part's pose at the frame
+        {
+            double[] PosRotMatVelAccData = (double[])aACMPart.cPosRotMatVelAccData[aFrame - 1];
+            return new Matrix3d(new double[16] { PosRotMatVelAccData[3], PosRotMatVelAccData[4], PosRotMatVelAccData[5], PosRotMatVelAccData[0],
+                                                 PosRotMatVelAccData[6], PosRotMatVelAccData[7], PosRotMatVelAccData[8], PosRotMatVelAccData[1],
+                                                 PosRotMatVelAccData[9], PosRotMatVelAccData[10], PosRotMatVelAccData[11], PosRotMatVelAccData[2],
+                                                 0, 0, 0, 1 });
         }
 
         public double[] inverseMatrix(double[] aDouble)
@@ -1270,7 +1287,7 @@ namespace MotionAddon
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
                             Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
-                            aEntity.TransformBy(aMatrix);
+                            aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
                         }
                         finally
@@ -1278,6 +1295,7 @@ namespace MotionAddon
                             aTransaction.Dispose();
                         }
                     }
+                    Shown_Frame = aFrame;
                 }
             }
             catch
@@ -1321,7 +1339,7 @@ namespace MotionAddon
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
                             Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
-                            aEntity.TransformBy(aMatrix);
+                            aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
                         }
                         finally
@@ -1329,6 +1347,7 @@ namespace MotionAddon
                             aTransaction.Dispose();
                         }
                     }
+                    Shown_Frame = aFrame;
                 }
             }
             catch
@@ -1339,10 +1358,11 @@ namespace MotionAddon
         [Autodesk.AutoCAD.Runtime.CommandMethod("f3")]
         public void cMovePartByFrame()
         {
+            DocumentLock aDocumentLock = null;
             try
             {
                 short aFrame = 3;
-                DocumentLock aDocumentLock = ProjectDocument.LockDocument();
+                aDocumentLock = ProjectDocument.LockDocument();
                 foreach (ACMPart aACMPart in aACMAssembly.cACMPart)
                 {
                     double[] PosRotMatVelAccData = (double[])aACMPart.cPosRotMatVelAccData[aFrame - 1];
@@ -1380,10 +1400,13 @@ namespace MotionAddon
                         aTransaction.Dispose();
                     }
                 }
-                aDocumentLock.Dispose();
             }
             catch
             {
+            }
+            finally
+            {
+                if (aDocumentLock != null) aDocumentLock.Dispose();
             }
         }
 
@@ -1423,7 +1446,7 @@ namespace MotionAddon
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
                             Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
-                            aEntity.TransformBy(aMatrix);
+                            aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
                         }
                         finally
@@ -1431,6 +1454,7 @@ namespace MotionAddon
                             aTransaction.Dispose();
                         }
                     }
+                    Shown_Frame = aFrame;
                 }
             }
             catch
@@ -1474,7 +1498,7 @@ namespace MotionAddon
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
                             Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
-                            aEntity.TransformBy(aMatrix);
+                            aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
                         }
                         finally
@@ -1482,6 +1506,7 @@ namespace MotionAddon
                             aTransaction.Dispose();
                         }
                     }
+                    Shown_Frame = aFrame;
                 }
             }
             catch
@@ -1525,7 +1550,7 @@ namespace MotionAddon
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
                             Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
-                            aEntity.TransformBy(aMatrix);
+                            aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
                         }
                         finally
@@ -1533,6 +1558,7 @@ namespace MotionAddon
                             aTransaction.Dispose();
                         }
                     }
+                    Shown_Frame = aFrame;
                 }
             }
             catch
@@ -1576,7 +1602,7 @@ namespace MotionAddon
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
                             Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
-                            aEntity.TransformBy(aMatrix);
+                            aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
                         }
                         finally
@@ -1584,6 +1610,7 @@ namespace MotionAddon
                             aTransaction.Dispose();
                         }
                     }
+                    Shown_Frame = aFrame;
                 }
             }
             catch
@@ -1625,7 +1652,7 @@ namespace MotionAddon
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
                             Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
-                            aEntity.TransformBy(aMatrix);
+                            aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
                         }
                         finally
@@ -1633,6 +1660,7 @@ namespace MotionAddon
                             aTransaction.Dispose();
                         }
                     }
+                    Shown_Frame = aFrame;
                 }
             }
             catch
@@ -1674,7 +1702,7 @@ namespace MotionAddon
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
                             Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
-                            aEntity.TransformBy(aMatrix);
+                            aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
                         }
                         finally
@@ -1682,6 +1710,7 @@ namespace MotionAddon
                             aTransaction.Dispose();
                         }
                     }
+                    Shown_Frame = Current_Frame;
                 }
                 Current_Frame++;
                 if (Current_Frame > TotalNoOfFrame)

@@ -99,6 +99,7 @@ namespace MotionAddon
                                         }
                                         FullSubentityPath nPath = brep_obj.SubentityPath;
                                         ObjectId[] subentIds = nPath.GetObjectIds();
+                                        brep_obj.Dispose();
                                     }
                                 }
                             }

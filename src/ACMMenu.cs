@@ -1,8 +1,8 @@
 /*
  * Adds the Motion entries to the host's menus. A default right-click menu extension offers items
  * that open the explorer palette, the simulator or the player through the shared interface object. A separate
- * check looks for a partial menu file in the main customization file, and builds and saves a new
- * file when none exists on disk.
+ * check looks for a partial menu file in the main customization file, builds and saves a new
+ * file when none exists on disk, and loads the file when the main customization does not list it.
  */
 using System;
 using System.IO;
@@ -62,7 +62,7 @@ public class ACMMenu
 
     public void CheckCUIMenu()
     {
-        string MenuFilePath = "c:\\Motion.cuix" ;
+        string MenuFilePath = "c:\\Motion\\Motion.cuix" ;
 
         // Opens the main customization file named by the MENUNAME system variable and searches its
         // partial files for MenuFilePath.
@@ -75,8 +75,8 @@ public class ACMMenu
             ed.WriteMessage("\nACMotion menu loaded...");
         else
         {
-            // Once the file has been saved on an earlier run, this branch is taken and writes only
-            // a message.
+            // Once the file has been saved on an earlier run, this branch is taken and the file is
+            // loaded below.
             if (File.Exists(MenuFilePath))
                 ed.WriteMessage("\nTrying to load menu...");
             else
@@ -105,6 +105,7 @@ public class ACMMenu
                 csNew.SaveAs(MenuFilePath);
                 ed.WriteMessage("\nFile Saved");
             }
+            Application.LoadPartialMenu(MenuFilePath);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace MotionAddon
             cPosRotMatVelAccData = new ArrayList();
         }
 
-        public ACMPart(string PartName, ObjectId ObjectID)
+        public ACMPart(string PartName, ObjectId ObjectID) : this()
         {
             _Name = PartName;
             _ID = ObjectID;

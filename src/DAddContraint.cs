@@ -140,14 +140,19 @@ namespace MotionAddon
             DocumentLock doclock =
               Application.DocumentManager.MdiActiveDocument.LockDocument();
 
-            // Perform the face selection
-            this.PickFace();
+            try
+            {
+                // Perform the face selection
+                this.PickFace();
+            }
+            finally
+            {
+                // Release the lock
+                doclock.Dispose();
+                // Show the UI again
 
-            // Release the lock
-            doclock.Dispose();
-            // Show the UI again
-
-            this.Visible = true;
+                this.Visible = true;
+            }
         }
 
         private void Remove_Click(Object sender, EventArgs e)
@@ -257,6 +262,7 @@ namespace MotionAddon
             foreach (Drawable d in _drawn)
             {
                 tm.EraseTransient(d, intCol);
+                d.Dispose();
             }
             _drawn.Clear();
         }
@@ -266,7 +272,7 @@ namespace MotionAddon
         /// </summary>
         private Drawable GetDrawable(Curve3d curve)
         {
-            Line line = new Line(curve.StartPoint, curve.EndPoint);
+            Entity line = Curve.CreateFromGeCurve(curve);
             line.ColorIndex = 1; // Red
             return line as Drawable;
         }

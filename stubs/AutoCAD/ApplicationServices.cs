@@ -1,10 +1,11 @@
 /*
  * Stand-in for the CAD host's application services (not the host itself): the one open drawing,
- * dialogs shown as plain Windows Forms, the few system variables the plug-in reads, and the
- * right-click menu extensions, which the host's main window shows.
+ * dialogs shown as plain Windows Forms, the few system variables the plug-in reads, the
+ * right-click menu extensions and the partial menus, which the host's main window shows.
  */
 using System;
 using System.Windows.Forms;
+using Autodesk.AutoCAD.Customization;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
@@ -28,6 +29,19 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 case "VIEWDIR": return new Point3d(0, 0, 1);
                 default: return null;
             }
+        }
+
+        /// <summary>Lists the partial menu file in the main customization file (MENUNAME) and shows its menus.</summary>
+        public static void LoadPartialMenu(string partialMenuFile)
+        {
+            var mainFile = GetSystemVariable("MENUNAME") + ".cuix";
+            var main = new CustomizationSection(mainFile);
+            if (!main.PartialCuiFiles.Contains(partialMenuFile))
+            {
+                main.PartialCuiFiles.Add(partialMenuFile);
+                main.SaveAs(mainFile);
+            }
+            Host.ShowMenus(partialMenuFile);
         }
 
         public static void AddDefaultContextMenuExtension(ContextMenuExtension extension)

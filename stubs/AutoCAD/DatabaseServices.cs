@@ -123,14 +123,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void Dispose() { }
     }
 
-    public abstract class DBObject : Drawable, IDisposable
+    public abstract class DBObject : Drawable
     {
         public ObjectId ObjectId { get; internal set; }
         public Database Database { get { return ObjectId.Database; } }
         public bool IsWriteEnabled { get; internal set; }
         public ResultBuffer XData { get; set; }
         public void UpgradeOpen() { IsWriteEnabled = true; }
-        public void Dispose() { }
     }
 
     public abstract class Entity : DBObject
@@ -197,13 +196,18 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Point3d Position { get; private set; }
         public string Name { get { return ((BlockTableRecord)block.Database.Get(block)).Name; } }
-        public string BlockName { get { return Name; } }
 
         internal override void Transform(Matrix3d transform) { Position = transform.Apply(Position); }
         internal override string Describe() { return "BlockReference " + Name + " position " + Position; }
     }
 
-    public class Line : Entity
+    public abstract class Curve : Entity
+    {
+        /// <summary>The drawing curve of a geometric one; this stand-in's edges are all straight, so a line.</summary>
+        public static Curve CreateFromGeCurve(Curve3d geCurve) { return new Line(geCurve.StartPoint, geCurve.EndPoint); }
+    }
+
+    public class Line : Curve
     {
         public Line(Point3d point1, Point3d point2) { StartPoint = point1; EndPoint = point2; }
 

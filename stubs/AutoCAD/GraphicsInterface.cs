@@ -2,13 +2,15 @@
  * Stand-in for the CAD host's transient graphics (not the host itself): the manager keeps the
  * drawables on display, which the host's LIST command prints.
  */
+using System;
 using System.Collections.Generic;
 using Autodesk.AutoCAD.Geometry;
 
 namespace Autodesk.AutoCAD.GraphicsInterface
 {
-    public abstract class Drawable
+    public abstract class Drawable : IDisposable
     {
+        public void Dispose() { }
     }
 
     public enum TransientDrawingMode { DirectTopmost }

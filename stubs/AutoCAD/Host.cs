@@ -2,7 +2,8 @@
  * Stand-in for the CAD program itself, doing only the host's part: it registers the product's
  * registry key as an install would, opens one in-memory drawing, loads the plug-in and calls
  * Initialize on its IExtensionApplication classes, shows a main window whose right-click menu
- * holds the plug-in's menu extensions, and runs the commands typed at standard input, one a line,
+ * holds the plug-in's menu extensions and whose menu bar holds the partial menus that its main
+ * customization file (acad.cuix) lists, and runs the commands typed at standard input, one a line,
  * while the windows stay live. Prompts inside a command or a dialog take the next typed line.
  * Commands: any CommandMethod of the plug-in (any case), BOX, LIST and QUIT.
  */
@@ -16,6 +17,8 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
+using Autodesk.AutoCAD.Customization;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
@@ -34,6 +37,7 @@ namespace Autodesk.AutoCAD
         private static readonly List<MethodInfo> commands = new List<MethodInfo>();
         private static readonly Dictionary<Type, object> instances = new Dictionary<Type, object>();
         private static int busy;
+        private static readonly HashSet<string> shownMenus = new HashSet<string>();
 
         public static Form MainWindow { get; private set; }
 
@@ -63,7 +67,7 @@ namespace Autodesk.AutoCAD
             return 0;
         }
 
-        /// <summary>Creates the product key with its Applications subkey, the drawing and the main window.</summary>
+        /// <summary>Creates the product key with its Applications subkey, the drawing and the main window with the partial menus loaded.</summary>
         public static void Open()
         {
             Registry.CurrentUser.CreateSubKey(HostApplicationServices.Current.RegistryProductRootKey + @"\Applications").Close();
@@ -74,6 +78,27 @@ namespace Autodesk.AutoCAD
                 ContextMenuStrip = new ContextMenuStrip(),
                 Controls = { new Label { Dock = DockStyle.Fill, Text = "Right-click here for the menu extensions. Type commands in the terminal." } }
             };
+            foreach (var file in new CustomizationSection(AcApplication.GetSystemVariable("MENUNAME") + ".cuix").PartialCuiFiles)
+                if (File.Exists(file)) ShowMenus(file);
+        }
+
+        /// <summary>Adds the pop-up menus of a partial menu file to the main window's menu bar, once; an item runs its macro's command.</summary>
+        internal static void ShowMenus(string file)
+        {
+            if (!shownMenus.Add(file)) return;
+            var group = XDocument.Load(file).Root.Element("MenuGroup");
+            var commands = group.Elements("MacroGroup").Elements("MenuMacro").ToDictionary(m => (string)m.Attribute("Name"), m => (string)m.Attribute("Command"));
+            if (MainWindow.MainMenuStrip == null) MainWindow.Controls.Add(MainWindow.MainMenuStrip = new MenuStrip());
+            foreach (var pop in group.Elements("PopMenu"))
+            {
+                var menu = new ToolStripMenuItem((string)pop.Attribute("Name"));
+                foreach (var item in pop.Elements("PopMenuItem"))
+                {
+                    var command = commands[(string)item.Attribute("Macro")];
+                    menu.DropDownItems.Add((string)item.Attribute("Name"), null, (s, e) => Execute(command));
+                }
+                MainWindow.MainMenuStrip.Items.Add(menu);
+            }
         }
 
         /// <summary>

@@ -88,22 +88,28 @@ namespace MotionAddon.Tests
         }
 
         [Fact]
-        public void AnimationPlaysTheSolvedFramesOnTheSolid()
+        public void AnimationPlaysTheSolvedFramesAndReturnsTheSolidsToTheStart()
         {
-            // The stored settings reach the solver: a quarter turn in 26 frames.
-            var box = Mechanism("Crank", 10, "RevoluteZ", 0.25);
+            // The stored settings reach the solver: a quarter turn in 26 frames, of a crank and a
+            // rod turning about a pin on the crank.
+            var crank = Mechanism("Crank", 10, "RevoluteZ", 0.25);
+            var rod = Box("20,0,0");
+            Ui(() => Explorer.AddACMPart("Rod", rod));
+            PartMarker("Crank", "Elbow", "15,0,0");
+            PartMarker("Rod", "Knuckle", "15,0,0");
+            Ui(() => Explorer.AddACMJoint("Knee", "Elbow", "Knuckle", "RevoluteZ"));
             StartSimulation(d => Click(d, "b_Animation"));
             Assert.Equal(26, ACMExplorer.COMCADSM.NumberOfFrames());
-            Near(new Point3d(0, 10, 0), Centroid(box));
+            Near(new Point3d(10, 0, 0), Centroid(crank));
+            Near(new Point3d(20, 0, 0), Centroid(rod));
             Command("testa");
-            Near(new Point3d(-10, 0, 0), Centroid(box));
+            Near(new Point3d(10, 0, 0), Centroid(crank));
+            Near(new Point3d(20, 0, 0), Centroid(rod));
 
-            // A full turn (the default settings) plays back to where the box began.
+            // With no settings stored, the defaults: a full turn.
             Ui(() => Model.aACMSimulation = null);
             StartSimulation();
             Assert.Equal(101, ACMExplorer.COMCADSM.NumberOfFrames());
-            Command("testa");
-            Near(new Point3d(-10, 0, 0), Centroid(box));
         }
 
         [Fact]
@@ -113,16 +119,25 @@ namespace MotionAddon.Tests
             StartSimulation();
             Command("f2");
             Near(TurnedAboutZ(new Point3d(10, 0, 0), 2 * Math.PI * 0.01), Centroid(box));
+            // Each frame shows its own pose, from whatever frame the solid showed.
             Ui(() => Explorer.MovePartByFrame(3));
-            Near(TurnedAboutZ(new Point3d(10, 0, 0), 2 * Math.PI * 0.03), Centroid(box));
+            Near(TurnedAboutZ(new Point3d(10, 0, 0), 2 * Math.PI * 0.02), Centroid(box));
 
-            // The timer (one tick a second) moves the solid on until dt stops it.
+            // The timer (one tick a second, one frame a tick, on the palette's thread) moves the solid
+            // on until dt stops it.
             var before = Centroid(box);
+            bool onUiThread = true;
+            var shown = new System.Collections.Generic.List<int>();
+            System.Timers.ElapsedEventHandler tick = (s, e) => { onUiThread &= !Host.MainWindow.InvokeRequired; shown.Add(ACMExplorer.Shown_Frame); };
+            ACMExplorer.aTimer.Elapsed += tick;
             Command("et");
             var waited = System.Diagnostics.Stopwatch.StartNew();
-            while ((Centroid(box) - before).Length < 0.1 && waited.Elapsed.TotalSeconds < 60) Thread.Sleep(50);
+            while (shown.Count < 2 && waited.Elapsed.TotalSeconds < 60) Thread.Sleep(50);
             Command("dt");
+            ACMExplorer.aTimer.Elapsed -= tick;
             Assert.True((Centroid(box) - before).Length > 0.1, "the timer moved nothing");
+            Assert.True(onUiThread, "a tick ran off the palette's thread");
+            Assert.Equal(shown[0] + 1, shown[1]);
             Thread.Sleep(1500);
             var stopped = Centroid(box);
             Thread.Sleep(1500);

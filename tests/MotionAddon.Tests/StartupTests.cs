@@ -15,9 +15,10 @@ namespace MotionAddon.Tests
     {
         private const string AppKey = @"Software\Autodesk\AutoCAD\StandIn\Applications\ACADMotion";
 
-        private static ToolStripItem MotionMenu(string text)
+        /// <summary>The item of the Motion menu: the right-click one, or that of the given menu bar.</summary>
+        private static ToolStripItem MotionMenu(string text, ToolStrip strip = null)
         {
-            var motion = (ToolStripMenuItem)Host.MainWindow.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Motion");
+            var motion = (ToolStripMenuItem)(strip ?? Host.MainWindow.ContextMenuStrip).Items.Cast<ToolStripItem>().Single(i => i.Text == "Motion");
             return motion.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == text);
         }
 
@@ -30,15 +31,17 @@ namespace MotionAddon.Tests
             Assert.True(Ui(() => palette.Visible));
             Assert.Equal(new[] { "Motion Explorer", "Enable Simulator", "Player" },
                 Ui(() => ((ToolStripMenuItem)MotionMenu("Player").OwnerItem).DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).ToArray()));
-            var menuFile = File.ReadAllText(Path.Combine(Scratch, "c:\\Motion.cuix"));
+            var menuFile = File.ReadAllText(Path.Combine(Scratch, "c:\\Motion\\Motion.cuix"));
             Assert.Contains("Command=\"CreateExplorer\"", menuFile);
             Assert.Contains("Command=\"Simulation\"", menuFile);
             using (var key = Registry.CurrentUser.OpenSubKey(AppKey))
                 Assert.EndsWith("MotionAddon.dll", (string)key.GetValue("LOADER"));
 
-            // A later check finds the menu file there and builds nothing.
+            // The menu file is loaded: the main window's menu bar shows it, and a later check finds it listed.
+            Assert.Equal(new[] { "Motion Explorer", "Simulation" },
+                Ui(() => ((ToolStripMenuItem)MotionMenu("Simulation", Host.MainWindow.MainMenuStrip).OwnerItem).DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).ToArray()));
             var menu = typeof(ACMExplorer).Assembly.GetType("MotionAddon.ACMMainClass").GetField("aACMMenu").GetValue(null);
-            Assert.Contains("Trying to load menu...", Said(() => Ui(() => ((ACMMenu)menu).CheckCUIMenu())));
+            Assert.Contains("ACMotion menu loaded...", Said(() => Ui(() => ((ACMMenu)menu).CheckCUIMenu())));
         }
 
         [Fact]
@@ -82,6 +85,7 @@ namespace MotionAddon.Tests
         {
             Modal<DSimulator>(() => Host.Execute("Simulation"), d => d.Close());
             Modal<DSimulator>(() => MotionMenu("Enable Simulator").PerformClick(), d => d.Close());
+            Modal<DSimulator>(() => MotionMenu("Simulation", Host.MainWindow.MainMenuStrip).PerformClick(), d => d.Close());
         }
 
         [Fact]
