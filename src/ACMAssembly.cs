@@ -20,10 +20,10 @@ namespace MotionAddon
         #endregion
 
         #region Public Members
-        public string Name { get { return _Name; } set { _Name = (string)value; } }
-        public ACMSimulation aACMSimulation { get { return _ACMSimulation; } set { _ACMSimulation = (ACMSimulation)value; } }
-        public CSMAssembly aCSMAssembly { get { return _CSMAssembly; } set { _CSMAssembly = (CSMAssembly)value; } }
-        public ACMMarker aASMCSMMarker { get { return _ASMCSMMarker; } set { _ASMCSMMarker = (ACMMarker)value; } }
+        public string Name { get { return _Name; } set { _Name = value; } }
+        public ACMSimulation aACMSimulation { get { return _ACMSimulation; } set { _ACMSimulation = value; } }
+        public CSMAssembly aCSMAssembly { get { return _CSMAssembly; } set { _CSMAssembly = value; } }
+        public ACMMarker aASMCSMMarker { get { return _ASMCSMMarker; } set { _ASMCSMMarker = value; } }
         #endregion
 
         /// <summary> Container of parts (ACMPart) </summary>

@@ -222,7 +222,7 @@ namespace MotionAddon
         private void NewProject_Click(object sender, EventArgs e) //Purpose: To add a Project
         {
             ProjectDocument = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
-            string ProjectDocumentName = ProjectDocument.Name.ToString();
+            string ProjectDocumentName = ProjectDocument.Name;
             int iPDN = ProjectDocumentName.Length;
             if (ProjectDocumentName[iPDN - 4] == '.' && ProjectDocumentName[iPDN - 3] == 'd' && ProjectDocumentName[iPDN - 2] == 'w' && ProjectDocumentName[iPDN - 1] == 'g') //if ProjectDocumentName[] is "_.dwg"
             {
@@ -1013,23 +1013,23 @@ namespace MotionAddon
                 for (short Frames = 1; Frames <= TotalNumberOfFrames; Frames++)
                 {
                     Boolean aBoolean = COMCADSM.CheckFrame(Frames);
-                    double Time = (double)aACMAssembly.aCSMAssembly.TimeAt(Frames);
-                    double[] PosVelAccData = (double[])aACMAssembly.aCSMAssembly.PosVelAccData(Frames);
+                    double Time = aACMAssembly.aCSMAssembly.TimeAt(Frames);
+                    double[] PosVelAccData = aACMAssembly.aCSMAssembly.PosVelAccData(Frames);
 
 
                     foreach (Object objMarker in aACMAssembly.cACMMarker)
                     {
                         ACMMarker aACMMarker = (ACMMarker)objMarker;
-                        double[] Pos4x4VelAccData = (double[])aACMMarker.aCSMMarker.Pos4by4VelAccData(Frames);
+                        double[] Pos4x4VelAccData = aACMMarker.aCSMMarker.Pos4by4VelAccData(Frames);
                     }
 
                     foreach (ACMPart aACMPart in aACMAssembly.cACMPart)
                     {
-                        aACMPart.cPosRotMatVelAccData.Add((double[])aACMPart.aCSMPart.PosRotMatVelAccData(Frames));
+                        aACMPart.cPosRotMatVelAccData.Add(aACMPart.aCSMPart.PosRotMatVelAccData(Frames));
                         foreach (Object objMarker in aACMPart.cACMMarker)
                         {
                             ACMMarker aACMMarker = (ACMMarker)objMarker;
-                            double[] PosRotMatVelAccData = (double[])aACMMarker.aCSMMarker.PosRotMatVelAccData(Frames);
+                            double[] PosRotMatVelAccData = aACMMarker.aCSMMarker.PosRotMatVelAccData(Frames);
                         }
                     }
 
@@ -1037,7 +1037,7 @@ namespace MotionAddon
                     {
                         if (aACMJoint.aCSMRevoluteJoint != null)
                         {
-                            Array ForceTorqueData = (Array)aACMJoint.aCSMRevoluteJoint.ForceTorqueData(Frames);
+                            Array ForceTorqueData = aACMJoint.aCSMRevoluteJoint.ForceTorqueData(Frames);
                         }
                     }
                 }

@@ -17,12 +17,12 @@ namespace MotionAddon
         #endregion
 
         #region Public Members
-        public string Name { get { return _Name; } set { _Name = (string)value;} }
-        public string MarkerI { get { return _MarkerI; } set { _MarkerI = (string)value;} }
-        public string MarkerJ { get { return _MarkerJ; } set { _MarkerJ = (string)value;} }
-        public string JointType { get { return _JointType; } set { _JointType = (string)value;} }
-        public CSMRevoluteJoint aCSMRevoluteJoint { get { return _CSMRevoluteJoint; } set { _CSMRevoluteJoint = (CSMRevoluteJoint)value;} }
-        public CSMFixedJoint aCSMFixedJoint { get { return _CSMFixedJoint; } set { _CSMFixedJoint = (CSMFixedJoint)value;} }
+        public string Name { get { return _Name; } set { _Name = value;} }
+        public string MarkerI { get { return _MarkerI; } set { _MarkerI = value;} }
+        public string MarkerJ { get { return _MarkerJ; } set { _MarkerJ = value;} }
+        public string JointType { get { return _JointType; } set { _JointType = value;} }
+        public CSMRevoluteJoint aCSMRevoluteJoint { get { return _CSMRevoluteJoint; } set { _CSMRevoluteJoint = value;} }
+        public CSMFixedJoint aCSMFixedJoint { get { return _CSMFixedJoint; } set { _CSMFixedJoint = value;} }
         #endregion
     }
 }

@@ -63,7 +63,7 @@ namespace MotionAddon
             public Database setDataBase
             {
                 get { return _db; }
-                set { _db = (Database)value; }
+                set { _db = value; }
             }
 
             private void OnObjectAppended(object sender, ObjectEventArgs e)
@@ -128,7 +128,7 @@ namespace MotionAddon
                                 // Only interested in handles:
                                 if (tVal.TypeCode == 1005)
                                 {
-                                    string intValue = ((System.Object)tVal.Value).ToString();
+                                    string intValue = tVal.Value.ToString();
                                     long iHandle = Convert.ToInt64(intValue, 16);
                                     Handle bHandle = new Handle(iHandle);
 
@@ -144,7 +144,7 @@ namespace MotionAddon
                                         {
                                             if (tVal1.TypeCode == 1000)
                                             {
-                                                pCenter[i] = Convert.ToDouble(((System.Object)tVal1.Value).ToString());
+                                                pCenter[i] = Convert.ToDouble(tVal1.Value.ToString());
                                                 i++;
                                             }
                                         }

@@ -239,7 +239,7 @@ namespace MotionAddon
                             IntegerCollection intCol = new IntegerCollection();
                             foreach (Curve3d curve in curves)
                             {
-                                Drawable d = GetDrawable(curve) as Drawable;
+                                Drawable d = GetDrawable(curve);
                                 tm.AddTransient(d, TransientDrawingMode.DirectTopmost, 0, intCol);
 
                                 // Keep track of the transient graphics so they can be erased later
@@ -274,7 +274,7 @@ namespace MotionAddon
         {
             Entity line = Curve.CreateFromGeCurve(curve);
             line.ColorIndex = 1; // Red
-            return line as Drawable;
+            return line;
         }
 
         private static bool CheckContainment(

@@ -22,7 +22,7 @@ namespace MotionAddon
 
                 using (Transaction tr = db.TransactionManager.StartTransaction())
                 {
-                    test = (Solid3d)tr.GetObject(test.ObjectId, OpenMode.ForRead) as Solid3d;
+                    test = (Solid3d)tr.GetObject(test.ObjectId, OpenMode.ForRead);
                     if (!test.IsWriteEnabled)
                         test.UpgradeOpen();
 
@@ -48,7 +48,7 @@ namespace MotionAddon
 
                     using (Transaction tr = db.TransactionManager.StartTransaction())
                     {
-                        test = (Solid3d)tr.GetObject(test.ObjectId, OpenMode.ForRead) as Solid3d;
+                        test = (Solid3d)tr.GetObject(test.ObjectId, OpenMode.ForRead);
                         if (!test.IsWriteEnabled)
                             test.UpgradeOpen();
 
@@ -77,7 +77,7 @@ namespace MotionAddon
 
                     using (Transaction tr = db.TransactionManager.StartTransaction())
                     {
-                        test = (Solid3d)tr.GetObject(test.ObjectId, OpenMode.ForRead) as Solid3d;
+                        test = (Solid3d)tr.GetObject(test.ObjectId, OpenMode.ForRead);
                         if (!test.IsWriteEnabled)
                             test.UpgradeOpen();
 
@@ -100,7 +100,7 @@ namespace MotionAddon
 
                     using (Transaction tr = db.TransactionManager.StartTransaction())
                     {
-                        test = (Solid3d)tr.GetObject(test.ObjectId, OpenMode.ForRead) as Solid3d;
+                        test = (Solid3d)tr.GetObject(test.ObjectId, OpenMode.ForRead);
                         if (!test.IsWriteEnabled)
                             test.UpgradeOpen();
 

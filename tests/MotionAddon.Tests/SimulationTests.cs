@@ -185,7 +185,7 @@ namespace MotionAddon.Tests
 
             Ui(() => Explorer.StartKinematic());
             while (ACMExplorer.COMCADSM.IsSimulating()) ACMExplorer.COMCADSM.Messages();
-            Assert.Equal(new double[] { 0, 0, 0 }, ((double[])Model.cACMPart.Cast<ACMPart>().Single().aCSMPart.PosRotMatVelAccData(101)).Take(3));
+            Assert.Equal(new double[] { 0, 0, 0 }, Model.cACMPart.Cast<ACMPart>().Single().aCSMPart.PosRotMatVelAccData(101).Take(3));
         }
 
         [Fact]
