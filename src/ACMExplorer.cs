@@ -212,10 +212,9 @@ namespace MotionAddon
 
         private void Setting_MouseClick(object sender, MouseEventArgs e)
         {
-            ACMInterface aACMInterface = ACMMainClass.aACMInterface;
             if (e.Button == MouseButtons.Left)
             {
-                aACMInterface.CreateSimulationSettingDialog();
+                ACMMainClass.aACMInterface.CreateSimulationSettingDialog();
             }
         }
 
@@ -263,8 +262,7 @@ namespace MotionAddon
 
         private void revoluteJointToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ACMInterface aACMInterface = ACMMainClass.aACMInterface;
-            aACMInterface.CreateInsertNewRevoluteJointDialog();
+            ACMMainClass.aACMInterface.CreateInsertNewRevoluteJointDialog();
         }
 
         private void sketchToolStripMenuItem_Click(object sender, EventArgs e) //To create sketching mode
@@ -614,7 +612,6 @@ namespace MotionAddon
             Point3d aPoint = new Point3d(0,0,0);
             Point3d PassingIncPartCP = GetPartCentroid(PassingIncPart.ObjectID);
             Point3d PassingACMMarkerCP = GetMarkerCentroid(SelectedACMMarker.ObjectID);
-            bool Works = false;
             aPoint = new Point3d(PassingACMMarkerCP.X - PassingIncPartCP.X, PassingACMMarkerCP.Y - PassingIncPartCP.Y, PassingACMMarkerCP.Z - PassingIncPartCP.Z);
             return aPoint;
         }
@@ -1101,7 +1098,6 @@ namespace MotionAddon
                                 Matrix3d aMatrix = new Matrix3d(Matrix);
 
                                 Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
-                                Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                                 aEntity.UpgradeOpen();
                                 aEntity.TransformBy(aMatrix);
                                 aTransaction.Commit();
@@ -1157,7 +1153,6 @@ namespace MotionAddon
                                 Matrix3d aMatrix = aMatrix0_inv.PreMultiplyBy(aMatrix1);
 
                                 Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
-                                Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                                 aEntity.UpgradeOpen();
                                 aEntity.TransformBy(aMatrix);
                                 aTransaction.Commit();
@@ -1197,7 +1192,6 @@ namespace MotionAddon
                         Matrix3d aMatrix0_inv = aMatrix.Inverse();
 
                         Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
-                        Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                         aEntity.UpgradeOpen();
                         aEntity.TransformBy(aMatrix0_inv);
                         aTransaction.Commit();
@@ -1285,7 +1279,6 @@ namespace MotionAddon
                             Matrix3d aMatrix = new Matrix3d(Matrix);
 
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
-                            Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
                             aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
@@ -1337,7 +1330,6 @@ namespace MotionAddon
                             Matrix3d aMatrix = new Matrix3d(Matrix);
 
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
-                            Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
                             aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
@@ -1390,7 +1382,6 @@ namespace MotionAddon
                         Matrix3d aMatrix_inv = aMatrix.Inverse();
 
                         Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
-                        Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                         aEntity.UpgradeOpen();
                         aEntity.TransformBy(aMatrix_inv);
                         aTransaction.Commit();
@@ -1444,7 +1435,6 @@ namespace MotionAddon
                             Matrix3d aMatrix = new Matrix3d(Matrix);
 
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
-                            Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
                             aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
@@ -1496,7 +1486,6 @@ namespace MotionAddon
                             Matrix3d aMatrix = new Matrix3d(Matrix);
 
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
-                            Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
                             aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
@@ -1548,7 +1537,6 @@ namespace MotionAddon
                             Matrix3d aMatrix = new Matrix3d(Matrix);
 
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
-                            Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
                             aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
@@ -1600,7 +1588,6 @@ namespace MotionAddon
                             Matrix3d aMatrix = new Matrix3d(Matrix);
 
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
-                            Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
                             aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
@@ -1650,7 +1637,6 @@ namespace MotionAddon
                             Matrix3d aMatrix = new Matrix3d(Matrix);
 
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
-                            Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
                             aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();
@@ -1700,7 +1686,6 @@ namespace MotionAddon
                             Matrix3d aMatrix = new Matrix3d(Matrix);
 
                             Entity aEntity = aTransaction.GetObject(aACMPart.ObjectID, OpenMode.ForRead) as Entity;
-                            Point3d Cent = aEntity.Database.WorldUcsBaseOrigin(OrthographicView.NonOrthoView); // Basepoint
                             aEntity.UpgradeOpen();
                             aEntity.TransformBy(FrameMatrix(aACMPart, Shown_Frame).Inverse().PreMultiplyBy(aMatrix)); //From the frame shown to this one
                             aTransaction.Commit();

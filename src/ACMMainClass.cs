@@ -161,9 +161,6 @@ namespace MotionAddon
                                             ed.WriteMessage("\nLength Current : "+ v2.Length.ToString());
                                             Vector3d vTransValue = v2 - v1;
                                             ed.WriteMessage("\nApart :" +vTransValue.ToString());
-                                            double fx = v2.X - v1.X;
-                                            double fy = v2.Y - v1.Y;
-                                            double fz = v2.Z - v1.Z;
                                             if (vTransValue.Length < 0.00001 || vTransValue.Length > 0.00001)
                                             {
                                                 if (vTransValue.Length != 0)

@@ -63,7 +63,6 @@ public class ACMRegistration
         set {
             try
             {
-                string StringValue = value;
                 RegistryKey regMachine = Registry.CurrentUser.OpenSubKey(sProductKey);
                 RegistryKey regApps = regMachine.OpenSubKey("Applications", true);
      
@@ -73,7 +72,7 @@ public class ACMRegistration
                     // _LoadOption is not updated here and changes only on the next read.
                     if (reg.GetValue("LOADREGDIALOG") != null)
                         reg.DeleteValue("LOADREGDIALOG");
-                    reg.SetValue("LOADREGDIALOG",StringValue);
+                    reg.SetValue("LOADREGDIALOG",value);
                 }                
                 regApps.Close();
             }

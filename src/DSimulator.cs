@@ -172,8 +172,7 @@ public class DSimulator : System.Windows.Forms.Form
         }
 
         // "Process End..." is written only when testanimation returns true.
-        bool result = M_E.testanimation();
-        if (result == true)
+        if (M_E.testanimation())
             SimulationMessageTextBox.AppendText("Process End..." + System.Environment.NewLine);
     }
 

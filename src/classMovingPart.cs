@@ -58,8 +58,6 @@ public class classMovingPart
     {
         try
         {
-            ACMExplorer M_E = (ACMExplorer)(ACMInterface.aACMExplorer);
-
             // AngleOfRotation counts rotation steps of 0.0175 radians each, so 90 gives 1.575
             // radians in total; zero or a negative value runs no step.
             for (int i = 0; i < AngleOfRotation; i++)

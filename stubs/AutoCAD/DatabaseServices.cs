@@ -15,8 +15,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 {
     public enum OpenMode { ForRead, ForWrite }
 
-    public enum OrthographicView { NonOrthoView }
-
     public struct Handle
     {
         public Handle(long value) { Value = value; }
@@ -74,7 +72,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             lock (Sync) return objects.ContainsKey(objHandle.Value) ? new ObjectId(this, objHandle.Value) : ObjectId.Null;
         }
 
-        public Point3d WorldUcsBaseOrigin(OrthographicView view) { return Point3d.Origin; }
 
         /// <summary>Stores the object (and its id in owner, if given), then raises ObjectAppended.</summary>
         internal ObjectId Add(DBObject o, List<ObjectId> owner = null)
