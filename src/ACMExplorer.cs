@@ -497,7 +497,7 @@ namespace MotionAddon
                 PromptPointResult PPR = ProjectEditor.GetPoint(PPO);
                 if (PPR.Status != PromptStatus.OK)
                 {
-                    Point0 = new Point3d(0, 0, 0);
+                    Point0 = Point3d.Origin;
                 }
                 else
                 {
@@ -558,7 +558,7 @@ namespace MotionAddon
 
         public Point3d GetPartCentroid(ObjectId aObjectId)
         {
-            Point3d BlkMarkerPoint = new Point3d(0,0,0);
+            Point3d BlkMarkerPoint = Point3d.Origin;
             Database ProjectDatabase = ProjectDocument.Database;
             using (Autodesk.AutoCAD.DatabaseServices.Transaction tx = ProjectDatabase.TransactionManager.StartTransaction())
             {
@@ -585,7 +585,7 @@ namespace MotionAddon
 
         public Point3d GetMarkerCentroid(ObjectId aObjectId)
         {
-            Point3d BlkMarkerPoint = new Point3d(0, 0, 0);
+            Point3d BlkMarkerPoint = Point3d.Origin;
             Database ProjectDatabase = ProjectDocument.Database;
             using (Transaction tx = ProjectDatabase.TransactionManager.StartTransaction())
             {
@@ -609,7 +609,7 @@ namespace MotionAddon
         public Point3d GetMarkerDistance()
         {
             ACMPart PassingIncPart = SearchIncACMPart(SelectedACMMarker.PartName);
-            Point3d aPoint = new Point3d(0,0,0);
+            Point3d aPoint = Point3d.Origin;
             Point3d PassingIncPartCP = GetPartCentroid(PassingIncPart.ObjectID);
             Point3d PassingACMMarkerCP = GetMarkerCentroid(SelectedACMMarker.ObjectID);
             aPoint = new Point3d(PassingACMMarkerCP.X - PassingIncPartCP.X, PassingACMMarkerCP.Y - PassingIncPartCP.Y, PassingACMMarkerCP.Z - PassingIncPartCP.Z);

@@ -56,11 +56,11 @@ namespace MotionAddon
                 }
                 else
                 {
-                    Line line1 = new Line(new Point3d(0d, 0d, 0d),
+                    Line line1 = new Line(Point3d.Origin,
                     new Point3d(5.0, 0, 0));
-                    Line line2 = new Line(new Point3d(0, 0, 0),
+                    Line line2 = new Line(Point3d.Origin,
                     new Point3d(0, 5.0, 0));
-                    Line line3 = new Line(new Point3d(0, 0, 0),
+                    Line line3 = new Line(Point3d.Origin,
                     new Point3d(0, 0, 5.0));
                     line1.Color = Color.FromColorIndex(ColorMethod.ByAci, 1);
                     line2.Color = Color.FromColorIndex(ColorMethod.ByAci, 3);

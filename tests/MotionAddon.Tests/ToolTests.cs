@@ -52,10 +52,10 @@ namespace MotionAddon.Tests
             // (-3,4,0) towards -y; AC turns it 359 steps of 0.0175 about the axis through (0,4,0)
             // towards -y.
             var box = NewSolid(() => Command("AB"));
-            var afterAB = Turned(new Point3d(0, 0, 0), new Point3d(-3, 0, 0), 0.5236);
+            var afterAB = Turned(Point3d.Origin, new Point3d(-3, 0, 0), 0.5236);
             Near(afterAB, Centroid(box));
             Command("AC");
-            var afterAC = Turned(afterAB, new Point3d(0, 0, 0), 359 * 0.0175);
+            var afterAC = Turned(afterAB, Point3d.Origin, 359 * 0.0175);
             Near(afterAC, Centroid(box));
         }
 
