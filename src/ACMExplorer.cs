@@ -1246,7 +1246,7 @@ namespace MotionAddon
         }
 
         [Autodesk.AutoCAD.Runtime.CommandMethod("f1")]
-        public void aMovePartByFrame()
+        public void MovePartByFrame1()
         {
             try
             {
@@ -1297,7 +1297,7 @@ namespace MotionAddon
         }
 
         [Autodesk.AutoCAD.Runtime.CommandMethod("f2")]
-        public void bMovePartByFrame()
+        public void MovePartByFrame2()
         {
             try
             {
@@ -1348,7 +1348,7 @@ namespace MotionAddon
         }
 
         [Autodesk.AutoCAD.Runtime.CommandMethod("f3")]
-        public void cMovePartByFrame()
+        public void MovePartByFrame3()
         {
             DocumentLock aDocumentLock = null;
             try
@@ -1402,7 +1402,7 @@ namespace MotionAddon
         }
 
         [Autodesk.AutoCAD.Runtime.CommandMethod("f4")]
-        public void dMovePartByFrame()
+        public void MovePartByFrame4()
         {
             try
             {
@@ -1453,7 +1453,7 @@ namespace MotionAddon
         }
 
         [Autodesk.AutoCAD.Runtime.CommandMethod("f5")]
-        public void eMovePartByFrame()
+        public void MovePartByFrame5()
         {
             try
             {
@@ -1504,7 +1504,7 @@ namespace MotionAddon
         }
 
         [Autodesk.AutoCAD.Runtime.CommandMethod("f6")]
-        public void fMovePartByFrame()
+        public void MovePartByFrame6()
         {
             try
             {
@@ -1555,7 +1555,7 @@ namespace MotionAddon
         }
 
         [Autodesk.AutoCAD.Runtime.CommandMethod("f7")]
-        public void gMovePartByFrame()
+        public void MovePartByFrame7()
         {
             try
             {
@@ -1718,11 +1718,11 @@ namespace MotionAddon
         {
             try
             {
-                INMotion2010a.CSMAssembly Passingaaassembly = COMCADSM.AddAssembly() as INMotion2010a.CSMAssembly;
-                Passingaaassembly.Name = "test";
+                INMotion2010a.CSMAssembly aCSMAssembly = COMCADSM.AddAssembly() as INMotion2010a.CSMAssembly;
+                aCSMAssembly.Name = "test";
                 double[] Gravity = new double[3] { 10, 0, 0 };
-                Passingaaassembly.Gravity = Gravity;
-                INMotion2010a.CSMMarker AssemblyCSMMarker = Passingaaassembly.AddMarker();
+                aCSMAssembly.Gravity = Gravity;
+                INMotion2010a.CSMMarker AssemblyCSMMarker = aCSMAssembly.AddMarker();
                 AssemblyCSMMarker.Name = "AssemblyMarker";
 
                 double[] AsmMarkerMFf = new double[16] { 1, 0, 0, 0,
@@ -1731,7 +1731,7 @@ namespace MotionAddon
                                                          0, 0, 0, 1 };
                 AssemblyCSMMarker.MFf = AsmMarkerMFf;
 
-                INMotion2010a.CSMMarker JCSMMarker = Passingaaassembly.AddMarker();
+                INMotion2010a.CSMMarker JCSMMarker = aCSMAssembly.AddMarker();
                 JCSMMarker.Name = "Mark1";
 
                 double[] Jmfmatrix = new double[16] { 1, 0, 0, 0,
@@ -1740,42 +1740,42 @@ namespace MotionAddon
                                                          0, 0, 0, 1};
                 JCSMMarker.MFf = Jmfmatrix; 
 
-                INMotion2010a.CSMPart aaCSMPart = Passingaaassembly.AddPart();
-                aaCSMPart.Name = "Part1";
+                INMotion2010a.CSMPart aCSMPart = aCSMAssembly.AddPart();
+                aCSMPart.Name = "Part1";
 
-                double[] aaCSMPartMFf = new double[16] { 1, 0, 0, 0,
+                double[] aCSMPartMFf = new double[16] { 1, 0, 0, 0,
                                                        0, 1, 0, 0,
                                                        0, 0, 1, 0,
                                                        0, 0, 0, 1 };
-                aaCSMPart.MFf = aaCSMPartMFf;
-                double[] NewvofO = new double[3] { 0, 0, 0 };
-                aaCSMPart.vOfO = NewvofO;
-                double[] OMEofO = new double[3] { 0, 0, 0 };
-                aaCSMPart.OmeOfO = OMEofO; 
+                aCSMPart.MFf = aCSMPartMFf;
+                double[] vOfO = new double[3] { 0, 0, 0 };
+                aCSMPart.vOfO = vOfO;
+                double[] OmeOfO = new double[3] { 0, 0, 0 };
+                aCSMPart.OmeOfO = OmeOfO; 
 
                 // Add a Mass Marker to the part.
-                INMotion2010a.CSMMassMarker CSMMassMarker1 = aaCSMPart.AddMassMarker();
+                INMotion2010a.CSMMassMarker CSMMassMarker1 = aCSMPart.AddMassMarker();
                 double mass1 = 5.0;
                 CSMMassMarker1.Mass = mass1;
                 double[] InertiaMatrixComponent1 = new double[6] { 1, 1, 1, 0, 0, 0 };
                 CSMMassMarker1.IxxIyyIzzIxyIxzIyzCM = InertiaMatrixComponent1;
 
                 //2nd CSMMarker
-                INMotion2010a.CSMMarker CSMMarker2 = aaCSMPart.AddMarker();
+                INMotion2010a.CSMMarker CSMMarker2 = aCSMPart.AddMarker();
                 CSMMarker2.Name = "Mark2";
-                double[] vec2 = new double[16] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
-                CSMMarker2.MFf = vec2;
+                double[] CSMMarker2MFf = new double[16] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
+                CSMMarker2.MFf = CSMMarker2MFf;
 
                 //RevoluteJoints
                 INMotion2010a.CSMRevoluteJoint revJnt1;
                 INMotion2010a.CSMRotationalMotion rJntRotation;
-                revJnt1 = Passingaaassembly.AddRevoluteJoint();
+                revJnt1 = aCSMAssembly.AddRevoluteJoint();
                 revJnt1.MarkerI = JCSMMarker.FullName();
                 revJnt1.MarkerJ = CSMMarker2.FullName();
                 rJntRotation = revJnt1.AddRotation();
                 rJntRotation.Rotation = "2*pi*time";
 
-                INMotion2010a.CSMSimulation simulation1 = Passingaaassembly.SimulationParameters();
+                INMotion2010a.CSMSimulation simulation1 = aCSMAssembly.SimulationParameters();
                 double tstart1 = 0.0;
                 double tend1 = 1.0;
                 double hout1 = 0.1;

@@ -60,7 +60,7 @@ namespace MotionAddon
 
             }
 
-            public Database setDataBase
+            public Database Database
             {
                 get { return _db; }
                 set { _db = value; }
@@ -128,8 +128,8 @@ namespace MotionAddon
                                 // Only interested in handles:
                                 if (tVal.TypeCode == 1005)
                                 {
-                                    string intValue = tVal.Value.ToString();
-                                    long iHandle = Convert.ToInt64(intValue, 16);
+                                    string sHandle = tVal.Value.ToString();
+                                    long iHandle = Convert.ToInt64(sHandle, 16);
                                     Handle bHandle = new Handle(iHandle);
 
                                     ObjectId _instanceId = acDb.GetObjectId(false, bHandle, -1);

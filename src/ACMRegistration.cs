@@ -47,8 +47,8 @@ public class ACMRegistration
         get {
             try
             {
-                RegistryKey regMachine = Registry.CurrentUser.OpenSubKey(sProductKey);
-                RegistryKey regApps = regMachine.OpenSubKey("Applications", true);
+                RegistryKey regProduct = Registry.CurrentUser.OpenSubKey(sProductKey);
+                RegistryKey regApps = regProduct.OpenSubKey("Applications", true);
 
                 using (RegistryKey reg = regApps.OpenSubKey(sApplicationName, true))
                 {
@@ -63,8 +63,8 @@ public class ACMRegistration
         set {
             try
             {
-                RegistryKey regMachine = Registry.CurrentUser.OpenSubKey(sProductKey);
-                RegistryKey regApps = regMachine.OpenSubKey("Applications", true);
+                RegistryKey regProduct = Registry.CurrentUser.OpenSubKey(sProductKey);
+                RegistryKey regApps = regProduct.OpenSubKey("Applications", true);
      
                 using (RegistryKey reg = regApps.OpenSubKey(sApplicationName, true))
                 {
@@ -82,8 +82,8 @@ public class ACMRegistration
 
     public bool ACMRegistered()
     {
-        RegistryKey regMachine = Registry.CurrentUser.OpenSubKey(sProductKey);
-        RegistryKey regApps = regMachine.OpenSubKey("Applications", true);
+        RegistryKey regProduct = Registry.CurrentUser.OpenSubKey(sProductKey);
+        RegistryKey regApps = regProduct.OpenSubKey("Applications", true);
         string[] apps = regApps.GetSubKeyNames();
         foreach (string app in apps)
         {
@@ -103,8 +103,8 @@ public class ACMRegistration
     {
         try
         {
-            RegistryKey regMachine = Registry.CurrentUser.OpenSubKey(sProductKey);
-            RegistryKey regApps = regMachine.OpenSubKey("Applications", true);
+            RegistryKey regProduct = Registry.CurrentUser.OpenSubKey(sProductKey);
+            RegistryKey regApps = regProduct.OpenSubKey("Applications", true);
 
             Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
             string loaderPath = assembly.Location;
@@ -128,8 +128,8 @@ public class ACMRegistration
     {
         // DeleteSubKeyTree throws if the subkey is absent and nothing here catches it, so call
         // this only after ACMRegistered returns true.
-        RegistryKey regMachine = Registry.CurrentUser.OpenSubKey(sProductKey);
-        RegistryKey regApps = regMachine.OpenSubKey("Applications", true);
+        RegistryKey regProduct = Registry.CurrentUser.OpenSubKey(sProductKey);
+        RegistryKey regApps = regProduct.OpenSubKey("Applications", true);
 
         // remove reg key for given application
         regApps.DeleteSubKeyTree(sApplicationName);
