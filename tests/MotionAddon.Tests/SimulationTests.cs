@@ -10,7 +10,7 @@ using static MotionAddon.Tests.Session;
 
 namespace MotionAddon.Tests
 {
-    /// <summary>Solving the model, playing it back, and the solver's rules the jobs rest on.</summary>
+    /// <summary>Solving the model, playing it back, and the solver's rules they rest on.</summary>
     [Collection("host")]
     public class SimulationTests
     {
