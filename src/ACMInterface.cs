@@ -47,7 +47,7 @@ public class ACMInterface
             ps_ACMExplorer.Size = new Size(180, 360);
             ps_ACMExplorer.MinimumSize = new Size(180, 360);
             // The palette hosts the shared aACMExplorer control, which is the same object that
-            // DSimulator and DPlayer cast to ACMExplorer.
+            // the dialogs cast to ACMExplorer.
             ps_ACMExplorer.Add("Motion", aACMExplorer);
             ps_ACMExplorer.Visible = true;
             ps_ACMExplorer.Dock = DockSides.Top;
